@@ -78,9 +78,13 @@ namespace IExploser
             {
                 tbUrl.Focus();
 
-                ViewSource1 vs = new ViewSource1(response);
+                // ViewSource reads the text from a file.
+                string path = Path.GetTempFileName();
+                File.WriteAllText(path, response);
+                ViewSource vs = new ViewSource(path);
                 vs.ShowDialog();
                 vs.Dispose();
+                File.Delete(path);
             }            
         }
         private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
