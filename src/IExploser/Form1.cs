@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using OpenNETCF.WindowsCE;
-using OpenNETCF.Win32;
 using System.Drawing.Imaging;
 using System.Net;
 using System.IO;
