@@ -313,11 +313,6 @@ namespace OpenNETCF.WindowsCE
 			// returned, which callers take as the end of the enumeration.
 			if (retval) 
 			{
-				retval = FindNextUrlCacheEntry(
-					handle,
-					info.ToByteArray(),
-					ref size);
-
 				return info;
 			} 
 			else 
