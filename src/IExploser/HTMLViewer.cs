@@ -122,12 +122,22 @@ namespace IExploser
 		{
 			if (Lines != null && Lines.Length > 0)
 			{
-				pe.Graphics.DrawImage(b, new Rectangle(0, 0, pe.ClipRectangle.Width,pe.ClipRectangle.Height), 
-					new Rectangle(_x, 0, pe.ClipRectangle.Width, pe.ClipRectangle.Height), GraphicsUnit.Pixel);
 				g.Clear(BackColor);
 				g.DrawString(_TextToDraw, this.Font, new SolidBrush(this.ForeColor), 0,0);
+				pe.Graphics.DrawImage(b, new Rectangle(0, 0, pe.ClipRectangle.Width,pe.ClipRectangle.Height), 
+					new Rectangle(_x, 0, pe.ClipRectangle.Width, pe.ClipRectangle.Height), GraphicsUnit.Pixel);
 			}
 			base.OnPaint (pe);
+		}
+
+		protected override bool IsInputKey(Keys keyData)
+		{
+			// The arrows scroll the text, so they must reach OnKeyDown.
+			if (keyData == Keys.Down || keyData == Keys.Up || keyData == Keys.Right || keyData == Keys.Left)
+			{
+				return true;
+			}
+			return base.IsInputKey(keyData);
 		}
 
 		protected override void OnKeyDown(KeyEventArgs e)
