@@ -84,6 +84,7 @@ namespace IExploser
 			this.treeView1.Indent = 20;
 			this.treeView1.Location = new System.Drawing.Point(0, 0);
 			this.treeView1.Name = "treeView1";
+			this.treeView1.PathSeparator = System.IO.Path.DirectorySeparatorChar.ToString();
 			this.treeView1.SelectedImageIndex = 0;
 			this.treeView1.Size = new System.Drawing.Size(240, 266);
 			this.treeView1.TabIndex = 0;
@@ -148,9 +149,9 @@ namespace IExploser
 			foreach (string dir in DirList)
 			{
 				FileInfo fi = new FileInfo(dir);
-				// Only entries whose attributes are exactly Directory become folder nodes;
-				// everything else becomes a leaf.
-				if(fi.Attributes == FileAttributes.Directory)
+				// Entries with the Directory flag become folder nodes; everything else becomes a
+				// leaf.
+				if((fi.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
 				{
 					if (tn == null)
 					{
@@ -196,19 +197,19 @@ namespace IExploser
 				URL= "";
 				return false;
 			}
-			// FullPath joins node texts with the tree's path separator, a backslash by default,
-			// which matches the folder layout under _path.
-			string Path2= _path + "\\"+treeView1.SelectedNode.FullPath+".url";
+			// FullPath joins node texts with the tree's path separator, the platform's, which
+			// matches the folder layout under _path.
+			string Path2= System.IO.Path.Combine(_path, treeView1.SelectedNode.FullPath+".url");
 			URL= "";
 			if (File.Exists(Path2))
 			{
 				StreamReader sr= new StreamReader(Path2);
 				while (sr.Peek() > 0)
 				{
-					// Lines are lowercased before matching, so the returned address is lowercase
-					// too; its value is everything after the first '='.
-					line= sr.ReadLine().ToLower();
-					if (line.StartsWith("url"))
+					// The url line is found regardless of case; its value is everything after the
+					// first '=', as written.
+					line= sr.ReadLine();
+					if (line.ToLower().StartsWith("url"))
 					{
 						URL= line.Substring(line.IndexOf("=") + 1).Trim();
 						break;
