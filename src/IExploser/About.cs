@@ -50,7 +50,6 @@ namespace IExploser
 			this.linkLabel1.Size = new System.Drawing.Size(234, 20);
 			this.linkLabel1.TabIndex = 0;
 			this.linkLabel1.Text = "about:blank";
-			this.linkLabel1.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			this.linkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
 			// 
 			// About
