@@ -295,7 +295,8 @@ namespace IExploser
 
         /// <summary>
         /// Reads from the local Internet cache first and goes to the network only when Download is
-        /// true. The result is "" for a null URI or for a cache miss without download.
+        /// true. The result is "" for a null URI, for a cache miss without download, or for a
+        /// failed download.
         /// </summary>
         private string GetDocumentText(Uri _uri, bool Download)
         {
@@ -319,7 +320,8 @@ namespace IExploser
                 }
                 else if (Download)
                 {
-                  
+                  try
+                  {
                     WebRequest webRequest = WebRequest.Create(_uri);
                     HttpWebResponse httpWebResponse = (HttpWebResponse)webRequest.GetResponse();
 
@@ -332,6 +334,11 @@ namespace IExploser
                     streamReader.Close();
                     stream.Close();
                     httpWebResponse.Close();
+                  }
+                  catch (Exception)
+                  {
+                    // A page that can't be downloaded gives "", as a cache miss does.
+                  }
                 }
             }
 
