@@ -11,8 +11,9 @@ build:
 	dotnet build stubs/mono-webkit/mono-webkit.csproj
 	gcc -Wall -shared -fPIC -O2 -o $(STUBS)/libwininet.so stubs/wininet/wininet.c
 
+# The tests point the Favourites value at folders of their own, in a registry of their own.
 test: build
-	xvfb-run -a dotnet test tests/IExploser.Tests
+	MONO_REGISTRY_PATH=$(CURDIR)/tests/IExploser.Tests/bin/registry xvfb-run -a dotnet test tests/IExploser.Tests
 
 # The sample favourites point at http://localhost:8080/, which serves stubs/favorites meanwhile.
 run: build
