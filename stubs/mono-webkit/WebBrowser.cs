@@ -27,13 +27,18 @@ namespace Mono.WebKit
 		private int loads;
 		private int pending;
 		private IDocument document;
+		private System.Windows.Forms.Control control;
 
 		public WebBrowser()
 		{
 			document = (IDocument)new DocumentProxy(this).GetTransparentProxy();
 		}
 
-		public bool Load(IntPtr handle, int width, int height) { return true; }
+		public bool Load(IntPtr handle, int width, int height)
+		{
+			control = System.Windows.Forms.Control.FromHandle(handle);
+			return true;
+		}
 		public void Shutdown() { }
 		public void FocusIn(FocusOption focus) { }
 		public void FocusOut() { }
@@ -139,6 +144,9 @@ namespace Mono.WebKit
 				LoadCommited(this, new LoadCommitedEventArgs(address));
 			if (LoadFinished != null)
 				LoadFinished(this, new LoadFinishedEventArgs(address));
+			// Mono's control never raises these itself; a real engine has them raised after a load.
+			foreach (string name in new[] { "OnCanGoBackChanged", "OnCanGoForwardChanged" })
+				control.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
 		}
 
 		/// <summary>

@@ -61,9 +61,12 @@ namespace IExploser.Tests
             {
                 Go(f, Site + "A.html");
                 Go(f, Site + "B.html");
+                MenuItem forward = Menu(f, "Menu", "Navigation", "Suivante");
+                Assert.False(forward.Enabled);
                 Key(f, Keys.D1);
                 Wait(f);
                 Assert.Equal(Site + "A.html", Browser(f).Url.AbsoluteUri);
+                Assert.True(forward.Enabled);
                 Click(f, "Menu", "Navigation", "Suivante");
                 Wait(f);
                 Assert.Equal(Site + "B.html", Browser(f).Url.AbsoluteUri);
