@@ -554,6 +554,8 @@ namespace IExploser
                 menuItemCloseTabs.Enabled = true;
                 menuItemCloseAllTab.Enabled = true;
                 panelTab.Visible = true;
+                // Redraws the dots, one per tab, when their count changes.
+                panelTab.Invalidate();
             }
             else
             {
