@@ -173,9 +173,9 @@ namespace IExploser
 					// Leaves show the file name without its extension, so Close can rebuild the
 					// file path from the node's FullPath.
 					if (tn == null)
-						treeView1.Nodes.Add(fi.Name.Replace(fi.Extension,""));
+						treeView1.Nodes.Add(System.IO.Path.GetFileNameWithoutExtension(fi.Name));
 					else
-						tn.Nodes.Add(fi.Name.Replace(fi.Extension,""));
+						tn.Nodes.Add(System.IO.Path.GetFileNameWithoutExtension(fi.Name));
 				}
 			}
 		}

@@ -58,12 +58,13 @@ namespace IExploser.Tests
                 File.WriteAllText(Path.Combine(folder, dir, "f.url"), "URL=about:blank");
             }
             new DirectoryInfo(Path.Combine(folder, "ReadOnly")).Attributes |= FileAttributes.ReadOnly;
+            File.WriteAllText(Path.Combine(folder, "noext"), "");
             Microsoft.Win32.Registry.SetValue("HKEY_LOCAL_MACHINE\\System\\Explorer\\Shell Folders", "Favorites", folder);
             using (Favoris f = new Favoris())
             {
                 TreeView tree = Find<TreeView>(f, "treeView1");
-                Assert.Equal(3, tree.Nodes.Count);
-                Assert.All(tree.Nodes.Cast<TreeNode>(), n => Assert.Equal("f", n.Nodes[0].Text));
+                Assert.Equal(new[] { ".Hidden f", "Plain f", "ReadOnly f", "noext " }, tree.Nodes.Cast<TreeNode>()
+                    .Select(n => n.Text + " " + string.Join(",", n.Nodes.Cast<TreeNode>().Select(c => c.Text))).OrderBy(t => t, StringComparer.Ordinal));
                 tree.SelectedNode = tree.Nodes[0];
                 Click(f, "Ok");
                 Assert.Equal(DialogResult.None, f.DialogResult);
