@@ -358,11 +358,13 @@ namespace IExploser
             CanCancel = false;
             menuItemStop.Enabled = false;
 
-            // The title is stored in Tag, which UpdateTabList and wb_GotFocus read as the tab's
-            // caption.
-            GetCurrentBrowser().Tag = GetTitle();
+            // The title is stored in the finished tab's Tag, which UpdateTabList and wb_GotFocus
+            // read as the tab's caption; the window shows it when that tab is the current one.
+            WebBrowser wb = (WebBrowser)sender;
+            wb.Tag = GetTitle(wb);
 
-            this.Text = AppliTitle + " - " + GetCurrentBrowser().Tag;
+            if (wb.Equals(GetCurrentBrowser()))
+                this.Text = AppliTitle + " - " + wb.Tag;
             UpdateTabList();
         }
 
@@ -370,11 +372,11 @@ namespace IExploser
         /// Reads only the cached copy (Download false), so a completed page never triggers a second
         /// network fetch. It falls back to the URL when no title is found.
         /// </summary>
-        private string GetTitle()
+        private string GetTitle(WebBrowser wb)
         {
             string txt = "";
 
-            string response = GetDocumentText(GetCurrentBrowser(), false);
+            string response = GetDocumentText(wb, false);
             // The search runs on a lower-cased copy and the cut is taken from the original at the
             // same offsets. For example, "<title>" at 10 gives tbeg 17, and "</title>" at 25 gives
             // Substring(17, 8).
@@ -389,14 +391,16 @@ namespace IExploser
                     tbeg += "<title>".Length;
                     int tend = resLow.IndexOf("</title>", tbeg);
 
-                    txt = response.Substring(tbeg, tend - tbeg);
+                    // A title that is never closed is not taken.
+                    if (tend != -1)
+                        txt = response.Substring(tbeg, tend - tbeg);
                 }
             }
 
             if (txt == "")
             {
-                if (GetCurrentBrowser().Url != null)
-                    txt = GetCurrentBrowser().Url.AbsoluteUri;
+                if (wb.Url != null)
+                    txt = wb.Url.AbsoluteUri;
                 else
                     txt = CurrentUrl;
             }
@@ -532,7 +536,8 @@ namespace IExploser
             foreach (WebBrowser wb in panelWeb.Controls)
             {
                 mi = new MenuItem();
-                mi.Text = wb.Tag.ToString();
+                // A tab that has not finished loading has no title yet.
+                mi.Text = Convert.ToString(wb.Tag);
                 mi.Click += new EventHandler(mi_Click);
 
                 if (wb.Equals(GetCurrentBrowser()))

@@ -51,6 +51,8 @@ namespace IExploser.Tests
                 Pump(1000);
                 Assert.Contains("URI", message());
                 Assert.Equal(Site + "A.html", Browser(f).Url.AbsoluteUri);
+                Go(f, Site + "open/t.html");
+                Assert.Equal("IExploSer - " + Site + "open/t.html", f.Text);
             }
         }
 
@@ -163,16 +165,18 @@ namespace IExploser.Tests
         {
             using (Form1 f = Ui.Start())
             {
-                Go(f, Site + "one.html");
+                Type(f, Site + "slow/one.html");
                 Key(f, Keys.D7);
                 Wait(f);
+                Pump(2000);
+                Assert.Equal("IExploSer - about:blank", f.Text);
                 Click(f, "Menu", "Onglets", "Nouvel onglet");
                 Wait(f);
                 Go(f, Site + "three.html");
                 Assert.Equal(3, Ui.Tabs(f).Length);
                 Assert.True(Find<Panel>(f, "panelTab").Visible);
                 MenuItem[] list = Menu(f, "Menu", "Onglets", "Liste").MenuItems.Cast<MenuItem>().ToArray();
-                Assert.Equal(new[] { "/one.html", "about:blank", "/three.html" }, list.Select(i => i.Text));
+                Assert.Equal(new[] { "/slow/one.html", "about:blank", "/three.html" }, list.Select(i => i.Text));
                 Assert.Equal(new[] { false, false, true }, list.Select(i => i.Checked));
 
                 list[0].PerformClick();
@@ -202,6 +206,8 @@ namespace IExploser.Tests
             {
                 Type(f, Site + "slow/reopen.html");
                 Key(f, Keys.Return);
+                Key(f, Keys.F8);
+                Key(f, Keys.F9);
                 Wait(f);
                 Assert.Equal(2, Ui.Tabs(f).Length);
                 Assert.Same(Ui.Tabs(f)[1], Browser(f));

@@ -16,7 +16,7 @@ namespace IExploser.Tests
     /// <summary>
     /// Drives Form1 as a user would, and serves pages on 127.0.0.1: every path gives a page
     /// titled with that path, with the links "one" (x1.html) and "two" (x2.html); a path under
-    /// /slow/ answers after 1.5 s.
+    /// /slow/ answers after 1.5 s, and one under /open/ never closes its title.
     /// </summary>
     static class Ui
     {
@@ -41,7 +41,7 @@ namespace IExploser.Tests
                     string path = c.Request.Url.AbsolutePath;
                     lock (Hits) Hits[path] = Hits.TryGetValue(path, out int n) ? n + 1 : 1;
                     if (path.StartsWith("/slow/")) Thread.Sleep(1500);
-                    byte[] page = Encoding.UTF8.GetBytes("<html><head><title>" + path + "</title></head><body>" +
+                    byte[] page = Encoding.UTF8.GetBytes("<html><head><title>" + path + (path.StartsWith("/open/") ? "" : "</title>") + "</head><body>" +
                         "<a href=\"x1.html\">one</a> <a href=\"x2.html\">two</a></body></html>");
                     c.Response.OutputStream.Write(page, 0, page.Length);
                     c.Response.Close();
