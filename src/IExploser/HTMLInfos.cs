@@ -65,6 +65,11 @@ namespace IExploser
 
 
                 // Link speichern
+                // A tag that the text never closes ends the parsing.
+                if (lowerText.IndexOf('>', index) == -1)
+                {
+                    break;
+                }
                 String LinkText = Text.Substring(index, lowerText.IndexOf('>', index) - index);
 
                 if (LinkText.StartsWith("\""))
@@ -84,7 +89,9 @@ namespace IExploser
                         }
                         else
                         {
-                            newLink.URL = new Uri(StartUrl + LinkText);
+                            // Resolved against the page's folder: a path from the root or an
+                            // address with another scheme stays as it is meant.
+                            newLink.URL = new Uri(new Uri(StartUrl), LinkText);
                         }
                     }
                     catch (System.UriFormatException)
@@ -95,9 +102,14 @@ namespace IExploser
 
                     // Text speichern
                     int textStart = lowerText.IndexOf('>', index) + 1;
-                    // The link text runs from the tag's '>' to the next '<', so nested markup ends
-                    // it early.
-                    newLink.Text = Text.Substring(textStart, lowerText.IndexOf('<', textStart) - textStart);
+                    // The link text runs from the tag's '>' to the next '<', or to the end of the
+                    // text, so nested markup ends it early.
+                    int textEnd = lowerText.IndexOf('<', textStart);
+                    if (textEnd == -1)
+                    {
+                        textEnd = Text.Length;
+                    }
+                    newLink.Text = Text.Substring(textStart, textEnd - textStart);
 
 
                     Links.Add(newLink);

@@ -30,9 +30,10 @@ namespace IExploser.Tests
         [Fact]
         public void LinksOfAPage()
         {
-            Assert.Equal(new[] { "Q http://host/dir/q.html", "U http://other/u.html", "Bad about:blank" },
+            Assert.Equal(new[] { "Q http://host/dir/q.html", "U http://other/u.html", "Bad about:blank",
+                "R http://host/r.html", "M mailto:m@host" },
                 Links("<A HREF=\"q.html\" class=\"c\">Q</a> <a href=#>H</a> <a href=\"\">E</a> " +
-                      "<a href=http://other/u.html>U</a> <a href=\"http://[x\">Bad</a>"));
+                      "<a href=http://other/u.html>U</a> <a href=\"http://[x\">Bad</a> <a href=\"/r.html\">R</a> <a href=mailto:m@host>M</a>"));
         }
 
         [Fact]
