@@ -358,8 +358,9 @@ namespace IExploser
             CanCancel = false;
             menuItemStop.Enabled = false;
 
-            // The title is stored in the finished tab's Tag, which UpdateTabList and wb_GotFocus
-            // read as the tab's caption; the window shows it when that tab is the current one.
+            // The title is stored in Tag, which UpdateTabList and wb_GotFocus read as the tab's
+            // caption. It goes to the tab that finished, and to the window when that tab is the
+            // current one.
             WebBrowser wb = (WebBrowser)sender;
             wb.Tag = GetTitle(wb);
 
