@@ -7,11 +7,12 @@
  * by the page renderer stand-in: one file per address, named by the address with each byte
  * outside A-Z a-z 0-9 . _ - written as %XX. There are no cache groups.
  *
- * An entry is the 60 bytes that Cache.InternetCacheEntryInfo reads: the size at 0, 32-bit
+ * An entry is the 80 bytes of the 32-bit INTERNET_CACHE_ENTRY_INFO: the size at 0, 32-bit
  * pointers to the UTF-16 address at 4 and to the UTF-16 local path at 8, the type at 12, the use
- * count at 16, the file size (64 bits) at 20, FILETIMEs at 28, 36, 44 and 52. Cache.cs reads the
- * pointers as 32 bits, so the strings live in a ring of memory mapped below 2^31; a string stays
- * valid until another megabyte of strings has been handed out.
+ * count at 16, the hit rate at 20, the file size (low, high) at 24, FILETIMEs at 32, 40, 48 and 56,
+ * then header and extension fields, left 0. Cache.cs reads the pointers as 32 bits, so the strings
+ * live in a ring of memory mapped below 2^31; a string stays valid until another megabyte of
+ * strings has been handed out. When no entry is left, the size is left as it was.
  */
 #define _GNU_SOURCE
 #include <dirent.h>
@@ -23,7 +24,7 @@
 #include <sys/mman.h>
 #include <sys/stat.h>
 
-#define ENTRY_SIZE 60
+#define ENTRY_SIZE 80
 #define RING_SIZE (1 << 20)
 
 typedef struct {
@@ -129,10 +130,10 @@ static int fill(const char *address, const char *path, const struct stat *st, un
 	put32(buffer, 4, low_string(address));
 	put32(buffer, 8, low_string(path));
 	put32(buffer, 12, 1);
-	put64(buffer, 20, (uint64_t)st->st_size);
-	put64(buffer, 28, filetime(st->st_mtim));
-	put64(buffer, 44, filetime(st->st_atim));
-	put64(buffer, 52, filetime(st->st_mtim));
+	put64(buffer, 24, (uint64_t)st->st_size);
+	put64(buffer, 32, filetime(st->st_mtim));
+	put64(buffer, 48, filetime(st->st_atim));
+	put64(buffer, 56, filetime(st->st_mtim));
 	return 1;
 }
 
@@ -155,7 +156,6 @@ static int next(Find *find, unsigned char *buffer, int *size)
 		seekdir(find->dir, at);
 		return 0;
 	}
-	*size = ENTRY_SIZE;
 	return 0;
 }
 
@@ -177,24 +177,13 @@ void *FindFirstUrlCacheEntry(const char *pattern, unsigned char *buffer, int *si
 	find->dir = opendir(find->folder);
 	if (find->dir && next(find, buffer, size))
 		return find;
-	if (!find->dir)
-		*size = ENTRY_SIZE;
-	else
-		if (find->dir)
-		closedir(find->dir);
-	free(find->folder);
-	free(find->pattern);
-	free(find);
+	close_find(find);
 	return NULL;
 }
 
 int FindNextUrlCacheEntry(void *handle, unsigned char *buffer, int *size)
 {
-	if (!handle) {
-		*size = ENTRY_SIZE;
-		return 0;
-	}
-	return next(handle, buffer, size);
+	return handle && next(handle, buffer, size);
 }
 
 int FindCloseUrlCache(void *handle)

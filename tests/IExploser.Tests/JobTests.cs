@@ -273,10 +273,13 @@ namespace IExploser.Tests
             {
                 found.Add(i.SourceUrlName);
                 Assert.Contains("/cache/c", File.ReadAllText(i.LocalFileName));
+                Assert.Equal(new FileInfo(i.LocalFileName).Length, i.Size);
+                Assert.Equal(File.GetLastWriteTimeUtc(i.LocalFileName), i.LastModifiedTime, TimeSpan.FromSeconds(1));
             }
             cache.Close();
             Assert.Equal(new[] { "c1.html", "c2.html", "c3.html" }.Select(p => Site + "cache/" + p), found.OrderBy(s => s));
             Assert.Null(cache.RetrieveUrlCacheEntryFile(Site + "never.html"));
+            Assert.Null(cache.FindFirstUrlCacheEntry(Site + "never.html"));
             Assert.False(cache.FindFirstUrlCacheGroup());
         }
 

@@ -19,6 +19,8 @@ namespace OpenNETCF.WindowsCE
 		{
 			// cache entry info
 			private byte[] m_data;
+			// keeps m_data in place, so that the pointers into it stay valid
+			private GCHandle m_pin;
 
 			// creation method
 			public InternetCacheEntryInfo(int size) 
@@ -26,9 +28,17 @@ namespace OpenNETCF.WindowsCE
 
 				// create array of appropriate size
 				m_data = new byte[size];
+				m_pin = GCHandle.Alloc(m_data, GCHandleType.Pinned);
 				// Copy information to array
-				BitConverter.GetBytes(size).CopyTo(m_data, 0);
+				// (a size of 0, no entry, leaves it empty)
+				if (size > 0)
+					BitConverter.GetBytes(size).CopyTo(m_data, 0);
 				
+			}
+
+			~InternetCacheEntryInfo()
+			{
+				m_pin.Free();
 			}
 			/// -------------------------------------------------------------------------
 			/// <summary>
@@ -102,9 +112,9 @@ namespace OpenNETCF.WindowsCE
 			{
 				get 
 				{
-					// The size is read as one 64-bit value from offsets 20 to 27, so the next
-					// field starts at 28.
-					return BitConverter.ToInt64(m_data, 20);
+					// The size is read as one 64-bit value, low then high part, from offsets 24
+					// to 31, after the hit rate at 20; the next field starts at 32.
+					return BitConverter.ToInt64(m_data, 24);
 				}
 			}
 			/// -------------------------------------------------------------------------
@@ -121,7 +131,7 @@ namespace OpenNETCF.WindowsCE
 					try 
 					{
 						return DateTime.FromFileTimeUtc( 
-							BitConverter.ToInt64(m_data, 28));
+							BitConverter.ToInt64(m_data, 32));
 					}
 					catch 
 					{						
@@ -140,10 +150,10 @@ namespace OpenNETCF.WindowsCE
 				{
 					try 
 					{
-						// Offset 36 follows the 8-byte last-modified value at 28; each time field
+						// Offset 40 follows the 8-byte last-modified value at 32; each time field
 						// is 8 bytes wide.
 						return DateTime.FromFileTimeUtc( 
-							BitConverter.ToInt64(m_data, 36));
+							BitConverter.ToInt64(m_data, 40));
 					}
 					catch 
 					{
@@ -163,7 +173,7 @@ namespace OpenNETCF.WindowsCE
 					try 
 					{
 						return DateTime.FromFileTimeUtc( 
-							BitConverter.ToInt64(m_data, 44));
+							BitConverter.ToInt64(m_data, 48));
 					}
 					catch 
 					{
@@ -184,7 +194,7 @@ namespace OpenNETCF.WindowsCE
 					try 
 					{
 						return DateTime.FromFileTimeUtc( 
-							BitConverter.ToInt64(m_data, 52));
+							BitConverter.ToInt64(m_data, 56));
 					}
 					catch 
 					{
@@ -241,6 +251,11 @@ namespace OpenNETCF.WindowsCE
 				info.ToByteArray(),
 				ref size);
 
+			// No handle means that no entry matched.
+			if (handle == IntPtr.Zero)
+			{
+				return null;
+			}
 			return info;
 		}
 
@@ -380,9 +395,11 @@ namespace OpenNETCF.WindowsCE
 		/// -------------------------------------------------------------------------
 		public void Close() 
 		{
-			// This closes only the entry enumeration handle; GroupHandle is not closed here.
+			// This closes the entry enumeration handle and GroupHandle.
 			FindCloseUrlCache(handle);
 			handle = IntPtr.Zero;
+			FindCloseUrlCache(GroupHandle);
+			GroupHandle = IntPtr.Zero;
 		}
 
 		[DllImport("wininet", EntryPoint = "FindCloseUrlCache")]
