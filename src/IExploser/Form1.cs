@@ -88,7 +88,8 @@ namespace IExploser
         }
         private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            foreach (Control wb in panelWeb.Controls)
+            // Disposing takes a browser out of panelWeb, so the loop runs over a copy.
+            foreach (Control wb in new ArrayList(panelWeb.Controls))
             {
                 wb.Dispose();
             }
@@ -723,6 +724,7 @@ namespace IExploser
                 // wraps to Count - 1 = 1 after removal.
                 CurrentWebBrowser = panelWeb.Controls.GetChildIndex(c) - 1;
                 panelWeb.Controls.Remove(c);
+                c.Dispose();
                 if (CurrentWebBrowser == -1)
                     CurrentWebBrowser = panelWeb.Controls.Count - 1;
                 panelWeb.Controls[CurrentWebBrowser].Visible = true;
@@ -738,7 +740,9 @@ namespace IExploser
         {
             while (panelWeb.Controls.Count > 0)
             {
+                Control c = panelWeb.Controls[0];
                 panelWeb.Controls.RemoveAt(0);
+                c.Dispose();
             }
 
             CreateOnglet(HomePage);
@@ -758,7 +762,7 @@ namespace IExploser
             int pos = 0;
             foreach (Control c in panelWeb.Controls)
             {
-                e.Graphics.FillEllipse(new SolidBrush(Color.Black), new Rectangle(pos, -5, 10, 10));
+                e.Graphics.FillEllipse(Brushes.Black, new Rectangle(pos, -5, 10, 10));
                 pos += 10;
             }
         }

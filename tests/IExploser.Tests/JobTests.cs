@@ -188,11 +188,15 @@ namespace IExploser.Tests
                 Click(f, "Menu", "Onglets", "Précédent");
                 Assert.Same(Ui.Tabs(f)[2], Browser(f));
 
+                WebBrowser closed = Browser(f);
                 Key(f, Keys.D8);
+                Assert.True(closed.IsDisposed);
                 Assert.Equal(2, Ui.Tabs(f).Length);
                 Assert.Same(Ui.Tabs(f)[1], Browser(f));
+                WebBrowser[] all = Ui.Tabs(f);
                 Click(f, "Menu", "Onglets", "Fermer", "Tous\t9");
                 Wait(f);
+                Assert.All(all, w => Assert.True(w.IsDisposed));
                 Assert.Single(Ui.Tabs(f));
                 Assert.Equal("about:blank", Browser(f).Url.AbsoluteUri);
                 Assert.False(Find<Panel>(f, "panelTab").Visible);
