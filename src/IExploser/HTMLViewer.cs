@@ -67,9 +67,10 @@ namespace IExploser
 			int xmax= 0;
 			int yTotal= 0;
 			_LineToDrawCount= 0;
+			Graphics measure= this.CreateGraphics();
 			foreach (string line in Lines)
 			{
-				SizeF size= this.CreateGraphics().MeasureString(line, this.Font);
+				SizeF size= measure.MeasureString(line, this.Font);
 				if (size.Width > xmax)
 				{
 					xmax = (int)size.Width;
@@ -83,8 +84,10 @@ namespace IExploser
 					_LineToDrawCount+= 1;
 				}
 			}
+			measure.Dispose();
 			// création d'une image bitmap de la taille du texte mis en forme
-			b = new Bitmap(xmax,ClientSize.Height);
+			// (at least one pixel wide, as a bitmap can't be empty)
+			b = new Bitmap(Math.Max(xmax, 1),ClientSize.Height);
 			// créer un graphisme en memoire a partir de la bitmap
 			g=Graphics.FromImage(b);
 
@@ -161,6 +164,11 @@ namespace IExploser
 				if (_x + this.ClientSize.Width > b.Width)
 				{
 					_x = b.Width - ClientSize.Width;
+				}
+				// Text narrower than the window does not move.
+				if (_x < 0)
+				{
+					_x = 0;
 				}
 				Invalidate();
 			}
