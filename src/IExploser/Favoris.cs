@@ -129,7 +129,7 @@ namespace IExploser
 		{
 			// DialogResult is set only when a .url file was found, so choosing a folder leaves the
 			// dialog open.
-			if (Close())
+			if (ReadSelectedUrl())
 			{
 				DialogResult= DialogResult.OK;
 			}
@@ -140,12 +140,12 @@ namespace IExploser
 			DialogResult= DialogResult.Cancel;
 		}
 
-		private void FillNodes(string Path, TreeNode tn)
+		private void FillNodes(string folder, TreeNode tn)
 		{
 			string [] DirList;
 			TreeNode tn2;
 			TreeNode tn3;
-			DirList = Directory.GetFileSystemEntries(Path);
+			DirList = Directory.GetFileSystemEntries(folder);
 			foreach (string dir in DirList)
 			{
 				FileInfo fi = new FileInfo(dir);
@@ -170,25 +170,25 @@ namespace IExploser
 				}
 				else 
 				{
-					// Leaves show the file name without its extension, so Close can rebuild the
-					// file path from the node's FullPath.
+					// Leaves show the file name without its extension, so ReadSelectedUrl can rebuild
+					// the file path from the node's FullPath.
 					if (tn == null)
-						treeView1.Nodes.Add(System.IO.Path.GetFileNameWithoutExtension(fi.Name));
+						treeView1.Nodes.Add(Path.GetFileNameWithoutExtension(fi.Name));
 					else
-						tn.Nodes.Add(System.IO.Path.GetFileNameWithoutExtension(fi.Name));
+						tn.Nodes.Add(Path.GetFileNameWithoutExtension(fi.Name));
 				}
 			}
 		}
 
 		private void treeView1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if (e.KeyCode == Keys.Return && Close())
+			if (e.KeyCode == Keys.Return && ReadSelectedUrl())
 			{
 				DialogResult= DialogResult.OK;
 			}
 		}
 
-		private bool Close()
+		private bool ReadSelectedUrl()
 		{
 			string line;
 
@@ -199,11 +199,11 @@ namespace IExploser
 			}
 			// FullPath joins node texts with the tree's path separator, the platform's, which
 			// matches the folder layout under _path.
-			string Path2= System.IO.Path.Combine(_path, treeView1.SelectedNode.FullPath+".url");
+			string urlFile= Path.Combine(_path, treeView1.SelectedNode.FullPath+".url");
 			URL= "";
-			if (File.Exists(Path2))
+			if (File.Exists(urlFile))
 			{
-				StreamReader sr= new StreamReader(Path2);
+				StreamReader sr= new StreamReader(urlFile);
 				while (sr.Peek() > 0)
 				{
 					// The url line is found regardless of case; its value is everything after the

@@ -89,7 +89,7 @@ namespace IExploser
 		private void menuItem1_Click(object sender, System.EventArgs e)
 		{
 			// With nothing selected the dialog stays open.
-			if (Close())
+			if (ReadSelectedUrl())
 			{
 				DialogResult= DialogResult.OK;
 			}
@@ -102,13 +102,13 @@ namespace IExploser
 
 		private void listBox1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if (e.KeyCode == Keys.Return && Close())
+			if (e.KeyCode == Keys.Return && ReadSelectedUrl())
 			{
 				DialogResult= DialogResult.OK;
 			}
 		}
 
-		private new bool Close()
+		private bool ReadSelectedUrl()
 		{
 			if (listBox1.SelectedIndex < 0)
 			{
