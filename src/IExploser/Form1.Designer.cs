@@ -108,15 +108,15 @@ namespace IExploser
 			menuItemOnglets.MenuItems.Add(menuItemCloseTabs);
 			menuItemOnglets.Text = "Onglets";
 			menuItemNewTab.Text = "Nouvel onglet\t7";
-			menuItemNewTab.Click += new System.EventHandler(menuItem20_Click);
+			menuItemNewTab.Click += new System.EventHandler(menuItemNewTab_Click);
 			menuItemListeTabs.Text = "Liste";
 			menuItem21.Text = "-";
 			menuItemBackTab.Enabled = false;
 			menuItemBackTab.Text = "Précédent";
-			menuItemBackTab.Click += new System.EventHandler(menuItem25_Click);
+			menuItemBackTab.Click += new System.EventHandler(menuItemBackTab_Click);
 			menuItemForwardTab.Enabled = false;
 			menuItemForwardTab.Text = "Suivant";
-			menuItemForwardTab.Click += new System.EventHandler(menuItem26_Click);
+			menuItemForwardTab.Click += new System.EventHandler(menuItemForwardTab_Click);
 			menuItem27.Text = "-";
 			menuItemCloseTabs.Enabled = false;
 			menuItemCloseTabs.MenuItems.Add(menuItemCloseTab);

@@ -248,7 +248,7 @@ namespace IExploser
 
               
 
-                this.Menu = (MainMenu)null;
+                this.Menu = null;
                 this.WindowState = FormWindowState.Maximized;
 
 
@@ -694,17 +694,17 @@ namespace IExploser
             }
         }
 
-        private void menuItem20_Click(object sender, System.EventArgs e)
+        private void menuItemNewTab_Click(object sender, System.EventArgs e)
         {
             CreateOnglet("");
         }
 
-        private void menuItem25_Click(object sender, System.EventArgs e)
+        private void menuItemBackTab_Click(object sender, System.EventArgs e)
         {
             GoBackTab();
         }
 
-        private void menuItem26_Click(object sender, System.EventArgs e)
+        private void menuItemForwardTab_Click(object sender, System.EventArgs e)
         {
             GoForwardTab();
         }
