@@ -13,7 +13,7 @@ namespace IExploser
 	{
 		private string _FilePath;
 		private string[] _lines;
-		private int _StarIndex;
+		private int _StartIndex;
 		private int _LineToDrawCount;
 		private Bitmap b;
 		private Graphics g;
@@ -45,7 +45,7 @@ namespace IExploser
 
 		public HTMLViewer()
 		{
-			_StarIndex= 0;
+			_StartIndex= 0;
 			_x= 0;
 		}
 
@@ -103,15 +103,15 @@ namespace IExploser
 			// Clamping the low end first, then the high end, keeps the start in 0..Lines.Length -
 			// _LineToDrawCount, which is never negative because that count never exceeds the line
 			// count.
-			if (_StarIndex < 0)
+			if (_StartIndex < 0)
 			{
-				_StarIndex= 0;
+				_StartIndex= 0;
 			}
-			if (_LineToDrawCount + _StarIndex > Lines.Length)
+			if (_LineToDrawCount + _StartIndex > Lines.Length)
 			{
-				_StarIndex= Lines.Length - _LineToDrawCount;
+				_StartIndex= Lines.Length - _LineToDrawCount;
 			}
-			for (int i= _StarIndex; i < _LineToDrawCount + _StarIndex; i++)
+			for (int i= _StartIndex; i < _LineToDrawCount + _StartIndex; i++)
 			{
 				_TextToDraw += this.Lines[i] + "\n";
 			}
@@ -148,12 +148,12 @@ namespace IExploser
 			if (e.KeyCode == Keys.Down)
 			{
 				// Each key moves three lines; BuildTextToDraw pulls the start back into range.
-				_StarIndex= _StarIndex + 3;
+				_StartIndex= _StartIndex + 3;
 				BuildTextToDraw(true);
 			}
 			if (e.KeyCode == Keys.Up)
 			{
-				_StarIndex= _StarIndex - 3;
+				_StartIndex= _StartIndex - 3;
 				BuildTextToDraw(true);
 			}
 			if (e.KeyCode == Keys.Right)

@@ -109,16 +109,16 @@ namespace IExploser.Tests
                     (bool)typeof(HTMLViewer).GetMethod("IsInputKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(v, new object[] { k })));
 
                 Key(v, Keys.Down);
-                Assert.Equal(3, Field(v, "_StarIndex"));
+                Assert.Equal(3, Field(v, "_StartIndex"));
                 HTMLViewer moved = Viewer(host, lines.Skip(3).ToArray());
                 Bitmap a = Shot(v), b = Shot(moved);
                 Assert.True(Enumerable.Range(0, 100).All(y => Enumerable.Range(0, 100).All(x => a.GetPixel(x, y) == b.GetPixel(x, y))));
 
                 Key(v, Keys.Up);
                 Key(v, Keys.Up);
-                Assert.Equal(0, Field(v, "_StarIndex"));
+                Assert.Equal(0, Field(v, "_StartIndex"));
                 for (int i = 0; i < 20; i++) Key(v, Keys.Down);
-                Assert.Equal(40 - (int)Field(v, "_LineToDrawCount"), Field(v, "_StarIndex"));
+                Assert.Equal(40 - (int)Field(v, "_LineToDrawCount"), Field(v, "_StartIndex"));
 
                 Key(v, Keys.Right);
                 Assert.Equal(50, Field(v, "_x"));
