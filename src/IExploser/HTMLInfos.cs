@@ -66,11 +66,12 @@ namespace IExploser
 
                 // Link speichern
                 // A tag that the text never closes ends the parsing.
-                if (lowerText.IndexOf('>', index) == -1)
+                int tagEnd = lowerText.IndexOf('>', index);
+                if (tagEnd == -1)
                 {
                     break;
                 }
-                String LinkText = Text.Substring(index, lowerText.IndexOf('>', index) - index);
+                String LinkText = Text.Substring(index, tagEnd - index);
 
                 if (LinkText.StartsWith("\""))
                 {
@@ -101,7 +102,7 @@ namespace IExploser
                     }
 
                     // Text speichern
-                    int textStart = lowerText.IndexOf('>', index) + 1;
+                    int textStart = tagEnd + 1;
                     // The link text runs from the tag's '>' to the next '<', or to the end of the
                     // text, so nested markup ends it early.
                     int textEnd = lowerText.IndexOf('<', textStart);
